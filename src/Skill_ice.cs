@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Skill_ice : MonoBehaviour
+{
+    public MagicController my_magic;
+    public PlayerController my_player;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    /// <summary>
+    /// Buying ice costs 25 troops and is refused while a spell is charging or ready.
+    /// </summary>
+    private void OnMouseDown()
+    {
+        if ((my_magic.my_state == Magic_State.magic_is_charge) || (my_magic.my_state) == Magic_State.magic_is_ready)
+            return;
+        if (my_player.cur_hp >= 25)
+        {
+            my_player.cur_hp -= 25;
+            my_magic.my_skill = Skill_State.skill_is_ice;
+            my_magic.my_state = Magic_State.magic_is_charge;
+
+        }
+    }
+}
