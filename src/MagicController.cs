@@ -1,19 +1,6 @@
 using UnityEngine;
 
 
-/// <summary>
-/// Charge lasts 10 seconds after a skill is bought, then becomes ready until cast or cancelled.
-/// </summary>
-public enum Magic_State
-{
-    magic_is_charge, magic_is_default, magic_is_ready
-}
-
-public enum Skill_State
-{
-    skill_is_ice,
-    skill_is_default, skill_is_poison, skill_is_charm
-}
 public class MagicController : MonoBehaviour
 {
     public Magic_State my_state;
