@@ -80,11 +80,20 @@ public class Beagin_Controller : MonoBehaviour
     }
     public void Button_left()
     {
-        
+        if (cur_checkpoint > 1)
+            cur_checkpoint -= 1;
+        ShowCheckpoint();
     }
     public void Button_right()
     {
-
+        if (cur_checkpoint < 9)
+            cur_checkpoint += 1;
+        ShowCheckpoint();
+    }
+    void ShowCheckpoint()
+    {
+        Sprite[] scenes = { scene_1, scene_2, scene_3, scene_4, scene_5, scene_6, scene_7, scene_8, scene_9 };
+        cur_scene.sprite = scenes[cur_checkpoint - 1];
     }
     public void Button_back()
     {

@@ -1,33 +1,11 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 /// <summary>
-/// Each test starts the example in "main" and plays it with typed commands, as a user does.
+/// A level: troops, sending, upgrades, capture, towers, spells, the enemy AI and the pause menu.
 /// </summary>
-public class LevelTests
+public class LevelTests : Session
 {
-    readonly StringWriter output = new StringWriter();
-
-    public LevelTests()
-    {
-        Console.SetOut(output);
-        Program.Start();
-    }
-
-    static void Do(params string[] lines)
-    {
-        foreach (var line in lines)
-            Program.Do(line);
-    }
-
-    static void Level() => Do("press menu StartButtonClick", "press levels Button_start");
-
-    static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
-
     [Fact]
     public void Sending_takes_half_the_troops_and_the_ball_travels_the_line_to_the_target()
     {
