@@ -324,11 +324,11 @@ public class PlayerController : MonoBehaviour
 
     /// <summary>
     /// Moves this building between side counters and lists on capture. Only the players list is
-    /// searched for removal, so tmp is null unless the building came from the player.
+    /// searched for removal; the building is added to the list of its new side.
     /// </summary>
     public void NumberController(string pre, string to)
     {
-        GameObject tmp = null;
+        GameObject tmp = gameObject;
         foreach(GameObject g in GameController.Instance.players)
         {
             if(g == this.gameObject)

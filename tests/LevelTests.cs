@@ -29,4 +29,19 @@ public class LevelTests : Session
         Assert.Null(Engine.Find("ball(Clone)"));
         Assert.Contains("clip hit", output.ToString());
     }
+
+    [Fact]
+    public void After_ice_on_the_neutral_building_the_enemy_still_sends_its_garrison()
+    {
+        Level();
+        Do("hover magic", "click ice", "wait 10.5", "click magic", "click neutral");
+        Assert.Equal("middles", Engine.Find("neutral").tag);
+
+        var enemy = Get<PlayerController>("enemy");
+        enemy.cur_hp = enemy.max_hp;
+        int balls = Engine.objects.FindAll(g => g.tag == "enemys_tag").Count;
+        Do("wait 0.1");
+        Assert.Equal(balls + 1, Engine.objects.FindAll(g => g.tag == "enemys_tag").Count);
+        Assert.DoesNotContain("Exception", output.ToString());
+    }
 }
