@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<Object> doomed = new List<Object>();
+        internal static readonly List<GameObject> doomed = new List<GameObject>();
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static string next_scene;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
@@ -61,7 +61,7 @@ namespace UnityEngine
                     Send(due.owner, due.method);
             }
             Input.button_down = -1;
-            foreach (var g in doomed.OfType<GameObject>().SelectMany(g => g.Hierarchy()).ToList())
+            foreach (var g in doomed.SelectMany(g => g.Hierarchy()).ToList())
             {
                 g.destroyed = true;
                 objects.Remove(g);

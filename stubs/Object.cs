@@ -50,7 +50,7 @@ namespace UnityEngine
         /// <summary>
         /// Removes the object, with its children, at the end of the frame.
         /// </summary>
-        public static void Destroy(Object o) => Engine.doomed.Add(o);
+        public static void Destroy(GameObject o) => Engine.doomed.Add(o);
     }
 
     public class GameObject : Object
