@@ -3,7 +3,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -109,14 +108,7 @@ public static class Program
             Console.WriteLine("no button " + name + " " + method);
             return;
         }
-        try
-        {
-            script.GetType().GetMethod(method).Invoke(script, null);
-        }
-        catch (TargetInvocationException e)
-        {
-            Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
-        }
+        Engine.Send(script, method);
         Run();
     }
 

@@ -141,7 +141,7 @@ namespace UnityEngine
         /// <summary>
         /// Calls a script's message by name, private ones too; an exception is printed and the frame goes on.
         /// </summary>
-        internal static void Send(MonoBehaviour b, string message, params object[] args)
+        public static void Send(MonoBehaviour b, string message, params object[] args)
         {
             var method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             try
