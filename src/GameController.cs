@@ -111,8 +111,9 @@ public class GameController : MonoBehaviour
                     return;
                 }
                 // Sending waits 0.3 s, so a second click within that time can set can_click first
-                // and send the whole garrison.
-                Invoke("CloseLine", 0.3f);
+                // and send the whole garrison; one send is queued at a time.
+                if (!IsInvoking("CloseLine"))
+                    Invoke("CloseLine", 0.3f);
             }
             else
             {

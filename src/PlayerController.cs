@@ -323,8 +323,8 @@ public class PlayerController : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves this building between side counters and lists on capture. Only the players list is
-    /// searched for removal; the building is added to the list of its new side.
+    /// Moves this building between side counters and lists on capture: it leaves the list of its old
+    /// side and is added to the list of its new side.
     /// </summary>
     public void NumberController(string pre, string to)
     {
@@ -345,18 +345,22 @@ public class PlayerController : MonoBehaviour
         else if (pre == "enemys_num")
         {
             GameController.Instance.enemys_num -= 1;
+            GameController.Instance.enemys.Remove(gameObject);
         }
         else if (pre == "enemys_2_num")
         {
             GameController.Instance.enemys_2_num -= 1;
+            GameController.Instance.enemys_2.Remove(gameObject);
         }
         else if (pre == "enemys_3_num")
         {
             GameController.Instance.enemys_3_num -= 1;
+            GameController.Instance.enemys_3.Remove(gameObject);
         }
         else if (pre == "middles_num")
         {
             GameController.Instance.other_num -= 1;
+            GameController.Instance.middles.Remove(gameObject);
         }
 
         if (to == "players_num")

@@ -169,5 +169,10 @@ namespace UnityEngine
         /// Calls the named method of this script after delay seconds of scaled time.
         /// </summary>
         public void Invoke(string methodName, float time) => Engine.invokes.Add((this, methodName, Time.time + time));
+
+        /// <summary>
+        /// Whether a call of the named method of this script is still waiting.
+        /// </summary>
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.owner == this && i.method == methodName);
     }
 }

@@ -154,6 +154,7 @@ public class LevelTests : Session
         Assert.Equal(Engine.Find("magic").GetComponent<SpriteRenderer>().color, neutral.GetComponent<SpriteRenderer>().color);
         Assert.Equal((4, 0), (Game.players_num, Game.other_num));
         Assert.Contains(neutral.gameObject, Game.players);
+        Assert.DoesNotContain(neutral.gameObject, Game.middles);
         Assert.False(neutral.GetComponent<AI>().enabled);
     }
 
