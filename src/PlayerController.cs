@@ -328,12 +328,10 @@ public class PlayerController : MonoBehaviour
     /// </summary>
     public void NumberController(string pre, string to)
     {
-        GameObject tmp = gameObject;
         foreach(GameObject g in GameController.Instance.players)
         {
             if(g == this.gameObject)
             {
-                tmp = g;
                 GameController.Instance.players.Remove(g);
                 break;
             }
@@ -366,28 +364,28 @@ public class PlayerController : MonoBehaviour
         if (to == "players_num")
         {
             GameController.Instance.players_num += 1;
-            GameController.Instance.players.Add(tmp);
+            GameController.Instance.players.Add(gameObject);
         }
         else if (to == "enemys_num")
         {
             GameController.Instance.enemys_num += 1;
-            GameController.Instance.enemys.Add(tmp);
+            GameController.Instance.enemys.Add(gameObject);
 
         }
         else if (to == "enemys_2_num")
         {
             GameController.Instance.enemys_2_num += 1;
-            GameController.Instance.enemys_2.Add(tmp);
+            GameController.Instance.enemys_2.Add(gameObject);
         }
         else if (to == "enemys_3_num")
         {
             GameController.Instance.enemys_3_num += 1;
-            GameController.Instance.enemys_3.Add(tmp);
+            GameController.Instance.enemys_3.Add(gameObject);
         }
         else if (to == "middles_num")
         {
             GameController.Instance.other_num += 1;
-            GameController.Instance.middles.Add(tmp);
+            GameController.Instance.middles.Add(gameObject);
         }
 
     }
