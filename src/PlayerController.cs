@@ -259,9 +259,9 @@ public class PlayerController : MonoBehaviour
         {
             // Tags become the names of the counters NumberController updates, such as "enemys"
             // into "enemys_num".
-            string prefix = gameObject.tag + "_num";
-            string postfix = attack_tag + "_num";
-            NumberController(prefix, postfix);
+            string old_counter = gameObject.tag + "_num";
+            string new_counter = attack_tag + "_num";
+            NumberController(old_counter, new_counter);
             cur_hp = -cur_hp;
             GetComponent<SpriteRenderer>().color = attack_color;
             gameObject.tag = attack_tag;
@@ -326,7 +326,7 @@ public class PlayerController : MonoBehaviour
     /// Moves this building between side counters and lists on capture: it leaves the list of its old
     /// side and is added to the list of its new side.
     /// </summary>
-    public void NumberController(string pre, string to)
+    public void NumberController(string old_counter, string new_counter)
     {
         foreach(GameObject g in GameController.Instance.players)
         {
@@ -336,53 +336,53 @@ public class PlayerController : MonoBehaviour
                 break;
             }
         }
-        if (pre == "players_num")
+        if (old_counter == "players_num")
         {
             GameController.Instance.players_num -= 1;
         }
-        else if (pre == "enemys_num")
+        else if (old_counter == "enemys_num")
         {
             GameController.Instance.enemys_num -= 1;
             GameController.Instance.enemys.Remove(gameObject);
         }
-        else if (pre == "enemys_2_num")
+        else if (old_counter == "enemys_2_num")
         {
             GameController.Instance.enemys_2_num -= 1;
             GameController.Instance.enemys_2.Remove(gameObject);
         }
-        else if (pre == "enemys_3_num")
+        else if (old_counter == "enemys_3_num")
         {
             GameController.Instance.enemys_3_num -= 1;
             GameController.Instance.enemys_3.Remove(gameObject);
         }
-        else if (pre == "middles_num")
+        else if (old_counter == "middles_num")
         {
             GameController.Instance.other_num -= 1;
             GameController.Instance.middles.Remove(gameObject);
         }
 
-        if (to == "players_num")
+        if (new_counter == "players_num")
         {
             GameController.Instance.players_num += 1;
             GameController.Instance.players.Add(gameObject);
         }
-        else if (to == "enemys_num")
+        else if (new_counter == "enemys_num")
         {
             GameController.Instance.enemys_num += 1;
             GameController.Instance.enemys.Add(gameObject);
 
         }
-        else if (to == "enemys_2_num")
+        else if (new_counter == "enemys_2_num")
         {
             GameController.Instance.enemys_2_num += 1;
             GameController.Instance.enemys_2.Add(gameObject);
         }
-        else if (to == "enemys_3_num")
+        else if (new_counter == "enemys_3_num")
         {
             GameController.Instance.enemys_3_num += 1;
             GameController.Instance.enemys_3.Add(gameObject);
         }
-        else if (to == "middles_num")
+        else if (new_counter == "middles_num")
         {
             GameController.Instance.other_num += 1;
             GameController.Instance.middles.Add(gameObject);
