@@ -22,7 +22,7 @@ public class Skill_charm : MonoBehaviour
     /// </summary>
     private void OnMouseDown()
     {
-        if ((my_magic.my_state == Magic_State.magic_is_charge) || (my_magic.my_state) == Magic_State.magic_is_ready)
+        if ((my_magic.my_state == Magic_State.magic_is_charge) || (my_magic.my_state == Magic_State.magic_is_ready))
             return;
         if (my_player.cur_hp >= 35)
         {
